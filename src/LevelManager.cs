@@ -119,8 +119,8 @@ public class LevelManager : MonoBehaviour
 
     public void InitPlayer()
     {
-        player.gameObject.SetActive(true);
         player.gameObject.name = MyData.PlayerName;
+        player.gameObject.SetActive(true);
         player.Reset();
         PanelManager.Inst.OpenPanel(PanelManager.Inst.GetByName("GamePlay"), false);
     }

@@ -56,9 +56,9 @@ public class Ui : MonoBehaviour {
 			waterText.text = "Water";
 		}
 
-		// Text changes only while xp is below the S_FISH requirement; otherwise it keeps its last
+		// Text changes only while xp is below the Dragon requirement; otherwise it keeps its last
 		// value.
-		if (xp < MyData.GetAnimalRequiredXP((int)AnimalTypes.S_FISH))
+		if (xp < MyData.GetAnimalRequiredXP((int)AnimalType.Dragon))
 			xpText.text = string.Format("{0} XP ( {1} XP Next Animal '{2}')"
 				, xp
 				, MyData.GetAnimalRequiredXP((int)player.type + 1)
