@@ -54,6 +54,8 @@ public class LevelManager : MonoBehaviour
         {
             tryies--;
             Vector3 otherPos = GetRandomPos();
+            if (GetNearest(otherPos) == null)
+                continue;
             float otherDist = Vector3.Distance(GetNearest(otherPos).transform.position, otherPos);
             if (otherDist > distance)
             {

@@ -38,7 +38,7 @@ public class AiTests : SceneTest
     {
         Ai ai = Ais[0];
         ai.animal.XP = 400;
-        Vector3 before = ai.transform.position;
+        Vector3 before = ai.transform.position = new Vector3(0.5f, 40.5f, 0);
 
         ai.animal.Water = 0;
 

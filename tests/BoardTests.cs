@@ -12,6 +12,7 @@ public class BoardTests : SceneTest
         Animal rival = Ais[0].animal;
         rival.name = "Rival";
         rival.XP = 20000;
+        Ais[1].animal.XP = 100;
 
         Assert.Equal("Rival", Board("names")[0]);
         Assert.Equal("20000", Board("scores")[0]);

@@ -111,6 +111,7 @@ public class WorldTests : SceneTest
         Animal pig = Ais[0].animal, rabbit = Ais[1].animal;
         pig.XP = 400;
         rabbit.XP = 250;
+        pig.Health = rabbit.Health = 100;
         pig.transform.position = rabbit.transform.position = new Vector3(0, 40, 0);
 
         Engine.Step(1 / 60f);
