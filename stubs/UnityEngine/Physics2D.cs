@@ -65,8 +65,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if ((a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null)
-                        && Vector2.Distance(a.transform.position, b.transform.position) < a.radius + b.radius)
+                    if (Vector2.Distance(a.transform.position, b.transform.position) < a.radius + b.radius
+                        && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null))
                         touching.Add((a, b));
                 }
             foreach ((Collider2D a, Collider2D b) in touching)
