@@ -54,9 +54,10 @@ public class LevelManager : MonoBehaviour
         {
             tryies--;
             Vector3 otherPos = GetRandomPos();
-            if (GetNearest(otherPos) == null)
+            Animal otherNearest = GetNearest(otherPos);
+            if (otherNearest == null)
                 continue;
-            float otherDist = Vector3.Distance(GetNearest(otherPos).transform.position, otherPos);
+            float otherDist = Vector3.Distance(otherNearest.transform.position, otherPos);
             if (otherDist > distance)
             {
                 pos = otherPos;
