@@ -167,8 +167,8 @@ public class Animal : MonoBehaviour
                     otherAn.Health -= damage;
                     // Integer math means a victim under 100 XP loses nothing. At 250 XP and damage
                     // 3.7 it loses (250/100)*3 = 6.
-                    otherAn.XP -= (otherAn.XP / 100) * (int)damage;
                     this.XP += (otherAn.XP / 100) * (int)damage;
+                    otherAn.XP -= (otherAn.XP / 100) * (int)damage;
                 }
                 break;
 

@@ -32,8 +32,10 @@ public class AnimalToUI : MonoBehaviour
 
     public void Show(float val)
     {
-        // Any health change makes the bar fully visible. Update then fades it toward alpha.
+        // Any health change makes the bar fully visible and keeps it so for five seconds. Update
+        // then fades it toward alpha.
         canvasGroup.alpha = 1;
+        showTime = 5;
     }
 
     void Update()
@@ -47,8 +49,8 @@ public class AnimalToUI : MonoBehaviour
             return;
         }
 
-        if (alpha > 0)
-            showTime = 5;
+        if (showTime > 0)
+            alpha = 1;
 
         if (showTime > 0)
             showTime -= Time.deltaTime;

@@ -100,9 +100,12 @@ public class LeaderBoard : SingletonType<LeaderBoard>
 
     private void UpdateTopTable()
     {
-        // With no entries, the rows are left as they are.
+        // With no entries, every row shows the placeholder.
         if (topPlayers.Count == 0)
+        {
+            ResetTopTable();
             return;
+        }
         top = new List<TopCell>();
         foreach (KeyValuePair<string, int> player in topPlayers)
         {

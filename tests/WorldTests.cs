@@ -125,7 +125,7 @@ public class WorldTests : SceneTest
         float health = rabbit.Health;
         Run(1);
         Assert.Equal(health + 2, rabbit.Health, 0.05f);
-        Run(2.5f);
+        Run(8);
         Assert.True(bar.alpha < 0.05f);
     }
 
