@@ -100,12 +100,6 @@ public class LeaderBoard : SingletonType<LeaderBoard>
 
     private void UpdateTopTable()
     {
-        // With no entries, every row shows the placeholder.
-        if (topPlayers.Count == 0)
-        {
-            ResetTopTable();
-            return;
-        }
         top = new List<TopCell>();
         foreach (KeyValuePair<string, int> player in topPlayers)
         {
