@@ -114,7 +114,7 @@ public class Animal : MonoBehaviour
 
     void Awake()
     {
-        gameObject.tag = "Animal";
+        gameObject.tag = MyData.ANIMAL_TAG;
         rigidMon = GetComponent<RigidMono>();
         // Every XP change is offered to the leaderboard under this object's name.
         onXpChanged += (int xp) =>
@@ -195,7 +195,7 @@ public class Animal : MonoBehaviour
         var hit = Physics2D.Raycast(transform.position, transform.up, 3);
 
         // Switches to the attack skin while food or water lies within 3 units ahead.
-        if (hit.collider != null && (hit.collider.CompareTag("Food") || hit.collider.CompareTag("Water")))
+        if (hit.collider != null && (hit.collider.CompareTag(MyData.FOOD_TAG) || hit.collider.CompareTag(MyData.WATER_TAG)))
         {
             animalSkins[(int)type].enabled = false;
             attackSkins[(int)type].enabled = true;
