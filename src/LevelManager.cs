@@ -43,16 +43,16 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public Vector2 GetSpawnPos()
     {
-        int tryies = 20;
+        int tries = 20;
         Vector3 pos = GetRandomPos();
         Animal nearest = GetNearest(pos);
         if (nearest == null)
             return pos;
         float distance = Vector3.Distance(nearest.transform.position, pos);
 
-        while (tryies > 0 && distance < 20)
+        while (tries > 0 && distance < 20)
         {
-            tryies--;
+            tries--;
             Vector3 otherPos = GetRandomPos();
             Animal otherNearest = GetNearest(otherPos);
             if (otherNearest == null)
