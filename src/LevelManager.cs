@@ -184,7 +184,7 @@ public class LevelManager : MonoBehaviour
     {
         // Loads Resources/Prefabs/Animal on every call. Every controller, the player included, is
         // tracked in allControllers.
-        Animal clone = Instantiate(Resources.Load<Animal>(Path.Combine("Prefabs", "Animal")), pos, rot) as Animal;
+        Animal clone = Instantiate(Resources.Load<Animal>(Path.Combine("Prefabs", "Animal")), pos, rot);
         clone.name = name;
         allControllers.Add(clone);
         return clone;
