@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using XmlData = MyData;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
