@@ -50,10 +50,10 @@ public class AnimalToUI : MonoBehaviour
         }
 
         if (showTime > 0)
+        {
             alpha = 1;
-
-        if (showTime > 0)
             showTime -= Time.deltaTime;
+        }
         else
             alpha = 0;
 
