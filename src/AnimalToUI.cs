@@ -62,7 +62,6 @@ public class AnimalToUI : MonoBehaviour
 
         // Places the bar above the animal, offset by its current height scale.
         Vector3 ps = animal.transform.position + Vector3.up * animal.transform.localScale.y;
-        var pos = Camera.main.WorldToScreenPoint(ps);
-        transform.position = new Vector3(pos.x, pos.y, pos.z);
+        transform.position = Camera.main.WorldToScreenPoint(ps);
     }
 }
