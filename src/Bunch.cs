@@ -26,7 +26,7 @@ public class Bunch : MonoBehaviour
         StartCoroutine(SceneWork());
     }
 
-    private System.Collections.IEnumerator SceneWork()
+    private IEnumerator SceneWork()
     {
         // preparation. all items will wait here
         while (sceneItems.Count < maxSceneItems)
