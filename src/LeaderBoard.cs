@@ -36,23 +36,23 @@ public class LeaderBoard : SingletonType<LeaderBoard>
 
     }
 
-    public void TryAddScoreToTopTable(string nam, int newVal)
+    public void TryAddScoreToTopTable(string playerName, int newVal)
     {
         if (topPlayers.Count == 0)
         {
-            topPlayers.Add(nam, newVal);
+            topPlayers.Add(playerName, newVal);
         }
         else
-            if (topPlayers.ContainsKey(nam))
+            if (topPlayers.ContainsKey(playerName))
         {
             // A known name only ever keeps its higher score.
-            if (topPlayers[nam] < newVal)
-                topPlayers[nam] = newVal;
+            if (topPlayers[playerName] < newVal)
+                topPlayers[playerName] = newVal;
         }
         else
                 if (topPlayers.Count < topLimit)
             {
-                topPlayers.Add(nam, newVal);
+                topPlayers.Add(playerName, newVal);
             }
             else
             {
@@ -80,20 +80,20 @@ public class LeaderBoard : SingletonType<LeaderBoard>
                     if (topPlayers.ContainsKey(lowPlayerName))
                     {
                         topPlayers.Remove(lowPlayerName);
-                        topPlayers.Add(nam, newVal);
+                        topPlayers.Add(playerName, newVal);
                     }
                 }
             }
         UpdateTopTable();
     }
 
-    public void RemoveNameFromTable(string nam)
+    public void RemoveNameFromTable(string playerName)
     {
         if (topPlayers.Count == 0)
             return;
-        if (topPlayers.ContainsKey(nam))
+        if (topPlayers.ContainsKey(playerName))
         {
-            topPlayers.Remove(nam);
+            topPlayers.Remove(playerName);
             UpdateTopTable();
         }
     }
